@@ -78,10 +78,10 @@ namespace UnityEngine
                 live = objects.SelectMany(o => o.components).ToList();
             }
             var components = live;
-            foreach (var component in components.Where(c => !c.started && IsLive(c)).ToList())
+            foreach (var component in components.Where(c => !c.hasStarted && IsLive(c)).ToList())
             {
-                component.started = true;
-                Find(component.GetType(), "Start")?.Invoke(component, null);
+                component.hasStarted = true;
+                Run(() => Find(component.GetType(), "Start")?.Invoke(component, null));
                 var update = Find(component.GetType(), "Update");
                 component.update = update == null ? null : (Action)update.CreateDelegate(typeof(Action), component);
             }
@@ -89,7 +89,7 @@ namespace UnityEngine
             {
                 if (component.update != null && IsLive(component))
                 {
-                    component.update();
+                    Run(component.update);
                 }
             }
             foreach (var coroutine in coroutines.ToList())
@@ -100,7 +100,7 @@ namespace UnityEngine
                 }
                 else if (!coroutine.done && frame >= coroutine.resumeFrame && Time.exactTime >= coroutine.resumeTime - 1e-6)
                 {
-                    coroutine.Step();
+                    coroutine.done |= !Run(coroutine.Step);
                 }
             }
             coroutines.RemoveAll(c => c.done);
@@ -108,6 +108,21 @@ namespace UnityEngine
             if (pendingScene.HasValue)
             {
                 LoadScene(pendingScene.Value);
+            }
+        }
+
+        /// <summary>As in the engine, an exception in a script is logged and the frame goes on.</summary>
+        private static bool Run(Action action)
+        {
+            try
+            {
+                action();
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Console.Error.WriteLine("error: " + (exception.InnerException ?? exception));
+                return false;
             }
         }
 

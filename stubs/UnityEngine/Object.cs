@@ -147,7 +147,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        internal bool started;
+        internal bool hasStarted;
         internal Action update;
     }
 
