@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep static singletons, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the example's scene in-process, as typed commands would, and keeps what it printed.</summary>
+public abstract class Play
+{
+    protected readonly List<string> Output = new List<string>();
+    protected readonly Host Host;
+
+    protected Play()
+    {
+        GlobalData.SetScale(1f);
+        Random.InitState(1);
+        Host = new Host(Output.Add);
+    }
+
+    protected Scenes Scene => Host.Scene;
+
+    protected T Get<T>() where T : Component => Scene.Managers.GetComponent<T>();
+
+    /// <summary>Runs the commands and returns what they printed.</summary>
+    protected List<string> Run(params string[] commands)
+    {
+        var from = Output.Count;
+        foreach (var command in commands)
+        {
+            Host.Run(command);
+        }
+        return Output.Skip(from).ToList();
+    }
+
+    /// <summary>Clicks through the message that shows, if any.</summary>
+    protected List<string> Read()
+    {
+        var from = Output.Count;
+        for (var i = 0; i < 200 && Scene.DialogueBlocker.activeSelf; i++)
+        {
+            Run("click text");
+        }
+        return Output.Skip(from).ToList();
+    }
+
+    protected string Time => Scene.TimeText.text;
+
+    /// <summary>Waits, reading any message that shows, until the clock reads the given time.</summary>
+    protected void WaitUntil(string time)
+    {
+        for (var i = 0; i < 100000 && Time != time; i++)
+        {
+            Run("wait 0.02");
+            Read();
+        }
+        Assert.Equal(time, Time);
+    }
+
+    /// <summary>From the boot screen to the title.</summary>
+    protected void ToTitle() => Run("wait 3.5", "key Return", "wait 3");
+
+    /// <summary>From the title through the opening, out of bed at 06:00 in the bedroom.</summary>
+    protected void ToMorning()
+    {
+        ToTitle();
+        Run("click Play");
+        Read();
+        Run("wait 9");
+        Read();
+        Read();
+        Run("click lamp", "click Exit Bed");
+        Read();
+        Run("wait 0.5");
+    }
+}
