@@ -79,9 +79,10 @@ namespace Example
             switch (words[0])
             {
                 case "click":
-                    // A click takes a moment, as a player's does.
+                    // A click takes a moment, as a player's does: the pointer gets there, then presses.
+                    Frames(2);
                     Click(rest);
-                    Frames(5);
+                    Frames(3);
                     break;
                 case "hover":
                     var target = Find(rest);

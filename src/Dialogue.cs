@@ -146,11 +146,9 @@ public class Dialogue : MonoBehaviour
                     colorpass = officer;
                     talkingSound.clip = officerTalk;
                     break;
-                // "#d" reuses the customer colour and voice; the death colour and clip fields are
-                // not used here.
                 case "#d ":
-                    colorpass = customers;
-                    talkingSound.clip = customerTalk;
+                    colorpass = death;
+                    talkingSound.clip = deathTalk;
                     break;
                 case "#x ":
                     colorpass = meta;

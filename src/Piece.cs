@@ -48,6 +48,7 @@ public class Piece : MonoBehaviour
         delta *= new Vector2Int(1, -1) * 30;
         pieceToMove.transform.position = pieceToMove.transform.position + new Vector3(delta.x, delta.y, 0);
         AudioManager.PlayOneShot("woodSlide");
+        CheckProgress();
         // Exact float comparison. It works only while every move is a whole 30-unit step from the
         // default positions.
         if (keyBox.transform.position == new Vector3(91, 45, 0)) PuzzleSolved();

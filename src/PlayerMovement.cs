@@ -45,10 +45,8 @@ public class PlayerMovement : MonoBehaviour
         //footsteps
         if (move.magnitude > 0f && isGrounded)
         {
-            // The interval is used both as the step rate and as the reset value, so steps play
-            // roughly once a second whatever its value. At 0.7 the timer loses 0.7 per second from
-            // 0.7.
-            timer -= footstepInterval * Time.deltaTime;
+            // The timer counts down real time, so a step plays every footstepInterval seconds.
+            timer -= Time.deltaTime;
             if (timer <= 0)
             {
                 timer = footstepInterval;

@@ -75,4 +75,39 @@ public abstract class Play
         Read();
         Run("wait 0.5");
     }
+
+    /// <summary>Clicks each object in turn, letting each move finish.</summary>
+    protected List<string> Go(params string[] names) => Run(names.SelectMany(n => new[] { "click " + n, "wait 0.5" }).ToArray());
+
+    /// <summary>Day 1 from the morning: fishing once, the door unlocked, the mayor let in at 21:01, then in bed with the lamp off.</summary>
+    protected void ToFirstNight()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        Go("Return", "toCentre", "toDoor", "lock");
+        WaitUntil("21:01");
+        Run("click door", "wait 1.2");
+        Read();
+        Go("toCentre", "toBedroom", "bed");
+        Read();
+        Run("click lamp");
+    }
+
+    /// <summary>Day 1 at 14:00: Ford is turned away and the policeman, greeted, hands over the storage key.</summary>
+    protected void ToStorageKey()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre");
+        WaitUntil("14:00");
+        Go("register");
+        Read();
+        Read();
+        Run("click Turn Away", "wait 0.6");
+        Go("register");
+        Read();
+        Go("leave");
+    }
 }
