@@ -1,0 +1,71 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 4, 5 and 21 to 23: the vault code, the secret ending, the day-3 meeting, the day-4 evening, the credits.</summary>
+public class StoryTests : Play
+{
+    private GameObject Symbol => Scene.Locations["title"].transform.GetChild(1).gameObject;
+
+    [Fact]
+    public void VaultCodeOpensTheVaultFromTheTitle()
+    {
+        ToTitle();
+        Run("hold N+O+T+E 0.2");
+        Assert.True(Symbol.activeSelf);
+        var code = Run("key 2 2 0 4", "wait 0.4");
+        Assert.Equal(4, code.Count(l => l == "sound: beep"));
+        Assert.Contains("sound: beepRight", code);
+        Assert.Contains("sound: vaultOpen", code);
+        Assert.Contains("buttons: none", code);
+        Assert.False(Symbol.activeSelf);
+        Assert.False(Get<AudioManager>().sounds.First(s => s.name == "menuMusic").source.isPlaying);
+        Assert.False(Scene.Locations["title"].transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Scene.Locations["title"].transform.GetChild(2).gameObject.activeSelf);
+        Assert.Contains("text: [officer] 'This is Officer West. The vault has been opened. Entering now. Over.'", Read());
+        Run("wait 3");
+        Assert.Equal("titleOpen", Scene.Locations["title"].GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void WrongCodeIsClearedAndPausesAndPlayEndsTheCode()
+    {
+        ToTitle();
+        var wrong = Run("key 1 2 3 4", "wait 0.4");
+        Assert.Contains("sound: beepWrong", wrong);
+        Assert.DoesNotContain("sound: beep", Run("key 2"));
+        Run("wait 1");
+        Assert.Contains("sound: beepRight", Run("key 2 2 0 4", "wait 0.4"));
+    }
+
+    [Fact]
+    public void CodeIsNotTakenAfterPlay()
+    {
+        ToTitle();
+        Run("click Play");
+        Assert.DoesNotContain("sound: beep", Run("key 2 2 0 4", "wait 0.4"));
+        Run("hold N+O+T+E 0.2");
+        Assert.False(Symbol.activeSelf);
+    }
+
+    [Fact]
+    public void SecretEndingLeadsThroughThePipesToTheGreenhouse()
+    {
+        ToTitle();
+        Run("key 2 2 0 4", "wait 0.4");
+        Read();
+        var path = Go("enterVault", "pipes", "pipes", "pipes");
+        Assert.Equal(new[] { "location: vaultInside", "location: pipes1", "location: pipes2", "location: pipes3" }, path.Where(l => l.StartsWith("location")));
+        var greenhouse = Run("click greenhouse");
+        Assert.Contains("location: greenhouse", greenhouse);
+        Assert.Contains("sound: endingMusic", greenhouse);
+        Assert.Contains("sound: nature", greenhouse);
+        Assert.DoesNotContain("sound: tinySplash", Run("wait 6.3"));
+        Assert.Contains("sound: tinySplash", Run("wait 0.4"));
+        Scene.Mixer.GetFloat("GreenhouseVolume", out var volume);
+        Assert.InRange(volume, -79, -1);
+        Run("wait 10");
+        Scene.Mixer.GetFloat("GreenhouseVolume", out volume);
+        Assert.Equal(0, volume);
+    }
+}
