@@ -34,4 +34,110 @@ public class PlaceTests : Play
         Assert.Contains("location: storage", Output);
         Assert.Contains("overlay: solvedBox on solvedBox0", Go("puzzleBox"));
     }
+
+    private Example.Clickable Splotch()
+    {
+        for (var i = 0; i < 600; i++)
+        {
+            var splotch = Scene.Spawned().FirstOrDefault(c => c.Name.StartsWith("splotch") && c.Allowed());
+            if (splotch != null)
+            {
+                return splotch;
+            }
+            Run("wait 0.1");
+        }
+        return null;
+    }
+
+    private int Minutes => int.Parse(Time.Substring(0, 2)) * 60 + int.Parse(Time.Substring(3));
+
+    private void Fish()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toPier", "ocean");
+    }
+
+    [Fact]
+    public void FishingReelsInFishAndGarbage()
+    {
+        Fish();
+        Assert.Contains("text: [meta] [You can press T when fishing to read this tutorial again. Spend your time wisely.]", Read());
+        Assert.Equal(6, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        var time = Minutes;
+        Run("wait 5");
+        Assert.InRange(Minutes - time, 19, 20);
+        var drifting = Scene.Spawned().First().Object.transform;
+        var before = drifting.position;
+        Run("wait 0.5");
+        Assert.NotEqual(before, drifting.position);
+        Assert.Contains("text: [meta] [You can press T when fishing to read this tutorial again. Spend your time wisely.]", Run("key T").Concat(Read()));
+        var outcomes = "";
+        for (var i = 0; i < 30 && !(outcomes.Contains("fish") && outcomes.Contains("garbage")); i++)
+        {
+            var splotch = Splotch();
+            Run("press " + splotch.Name, "wait 0.5");
+            Assert.InRange(Scene.Ocean.transform.GetChild(0).localScale.x, 0.01f, 1);
+            var reel = Run("wait 5.5", "release " + splotch.Name, "wait 1.2").Concat(Read()).ToList();
+            var fish = Player.GetFish();
+            if (reel.Contains("text: [fisherman] A successful catch!"))
+            {
+                Assert.Contains("overlay: reveal on reveal2", reel);
+                outcomes += "fish";
+            }
+            else if (reel.Contains("text: [fisherman] Ugh. Garbage."))
+            {
+                Assert.Contains(reel, l => l is "overlay: reveal on reveal1" or "overlay: reveal on reveal3" or "overlay: reveal on reveal4");
+                Assert.Contains("sound: fishFailure", reel);
+                outcomes += "garbage";
+            }
+            else
+            {
+                Assert.Contains("text: [fisherman] Damn, whatever I caught just escaped while I was reeling!", reel);
+            }
+        }
+        Assert.Contains("fish", outcomes);
+        Assert.Contains("garbage", outcomes);
+        Assert.True(Player.GetFish() > 3);
+        var back = Run("click Return", "wait 0.5");
+        Assert.Contains("location: pier", back);
+        time = Minutes;
+        Run("wait 5");
+        Assert.InRange(Minutes - time, 4, 5);
+    }
+
+    [Fact]
+    public void LettingGoEarlyLosesTheCatchAndFullFatigueAlwaysEscapes()
+    {
+        Fish();
+        Read();
+        var splotch = Splotch();
+        Assert.Contains("text: [fisherman] I let go too soon and lost what I had hooked...", Run("press " + splotch.Name, "wait 0.3", "release " + splotch.Name).Concat(Read()));
+        Player.Tire(100);
+        for (var i = 0; i < 5; i++)
+        {
+            splotch = Splotch();
+            var reel = Run("press " + splotch.Name, "wait 13", "release " + splotch.Name).Concat(Read()).ToList();
+            Assert.Contains("sound: weakSplash", reel);
+            Assert.Contains("text: [fisherman] Man, reeling is taking a while. I don't think I'll catch anything until I get some rest.", reel);
+        }
+    }
+
+    [Fact]
+    public void KitchenFridgeFeedsOnlyWithTheMayorsHerring()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toKitchen");
+        Assert.Contains("text: [fisherman] I don't have any food in my fridge.", Run("click fridge").Concat(Read()));
+        Go("toCentre", "toDoor", "lock");
+        WaitUntil("21:01");
+        Run("click door", "wait 1.2");
+        Read();
+        Go("toCentre", "toKitchen", "fridge");
+        Assert.Contains("overlay: eatingFish on eatingFish", Output.TakeLast(5));
+        var thoughts = Read();
+        Assert.Contains("text: [fisherman] My thoughts wander as I eat.", thoughts);
+        Assert.Contains("overlay: eatingFish off", thoughts);
+    }
 }
