@@ -34,6 +34,7 @@ public class NightTests : Play
         Run("click door", "wait 1.2");
         Read();
         WaitUntil("05:00");
+        Read();
         var death = Output.SkipWhile(l => !l.Contains("location: death")).ToList();
         Assert.Contains("text: [death] YOU", death);
         Assert.Equal("deathVoice", Scene.Voice.clip.name);
@@ -48,5 +49,19 @@ public class NightTests : Play
         Read();
         Run("wait 1.1");
         Assert.Equal("06:01", Time);
+    }
+
+    [Fact]
+    public void DayFourDreamStartsAtTheSecondSpotAndTheHookWakes()
+    {
+        ToDayFourDream();
+        Assert.Equal(4, GameTime.GetDay());
+        Assert.True(Scene.Locations["dream"].activeSelf);
+        Assert.Equal(100, Scene.PlayerMovement.transform.position.x, 1);
+        var hook = Run("hold W 0.8", "wait 3");
+        Assert.Equal(new[] { "sound: whoosh", "sound: bloodExplosion", "sound: wakeUp" }, hook.Where(l => l is "sound: whoosh" or "sound: bloodExplosion" or "sound: wakeUp"));
+        Assert.Contains("location: bed", hook);
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.True(Scene.Cursor.transform.GetChild(0).gameObject.activeSelf);
     }
 }

@@ -54,7 +54,10 @@ public abstract class Play
         for (var i = 0; i < 100000 && Time != time; i++)
         {
             Run("wait 0.02");
-            Read();
+            if (Time != time)
+            {
+                Read();
+            }
         }
         Assert.Equal(time, Time);
     }
@@ -109,5 +112,67 @@ public abstract class Play
         Go("register");
         Read();
         Go("leave");
+    }
+
+    /// <summary>Holds Control in bed until the clock reads the time, walking off the truck in any dream and reading any message.</summary>
+    protected void SleepUntil(string time)
+    {
+        for (var i = 0; i < 400000 && Time != time; i++)
+        {
+            Input.Hold(Scene.Locations["dream"].activeSelf ? new[] { KeyCode.LeftControl, KeyCode.W } : new[] { KeyCode.LeftControl });
+            Run("wait 0.02");
+            if (Time != time)
+            {
+                Read();
+            }
+        }
+        Assert.Equal(time, Time);
+        Input.Hold(new KeyCode[0]);
+        Run("wait 0.6");
+    }
+
+    /// <summary>Out of bed to the open door, where the mayor comes in, and back to bed with the lamp off.</summary>
+    protected void LetTheMayorIn()
+    {
+        Run("click lamp", "click Exit Bed", "wait 0.5");
+        Go("toCentre", "toDoor");
+        Run("wait 1.2");
+        Read();
+        Go("toCentre", "toBedroom", "bed");
+        Run("click lamp");
+    }
+
+    /// <summary>
+    /// Days 1 to 3 asleep, with the inspector's invincible flag set and the door left open: the mayor let in
+    /// on the first two evenings, up to the day-3 meeting at 22:02.
+    /// </summary>
+    protected void ToMeeting()
+    {
+        ToMorning();
+        Scenes.Set(Get<Difficulty>(), "invincible", true);
+        Read();
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        Go("Return", "toCentre", "toDoor", "lock", "door", "toCentre", "toBedroom", "bed");
+        Read();
+        Run("click lamp");
+        SleepUntil("21:01");
+        LetTheMayorIn();
+        SleepUntil("21:01");
+        LetTheMayorIn();
+        SleepUntil("06:00");
+        SleepUntil("22:02");
+    }
+
+    /// <summary>On from the day-3 meeting: back home, asleep, into the day-4 dream at 00:00.</summary>
+    protected void ToDayFourDream()
+    {
+        ToMeeting();
+        Read();
+        Run("wait 13");
+        Read();
+        Run("wait 0.6");
+        Go("toCentre", "toBedroom", "bed");
+        SleepUntil("00:00");
     }
 }

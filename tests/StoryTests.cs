@@ -68,4 +68,30 @@ public class StoryTests : Play
         Scene.Mixer.GetFloat("GreenhouseVolume", out volume);
         Assert.Equal(0, volume);
     }
+
+    [Fact]
+    public void DayThreeMeetingRunsItsActionsAndTheCut()
+    {
+        ToMeeting();
+        Assert.Equal(3, GameTime.GetDay());
+        var bell = Output.TakeLast(20).ToList();
+        Assert.Contains("sound: largeBell", bell);
+        var meeting = Read();
+        Assert.Contains("location: town", meeting);
+        Assert.Contains("overlay: meeting on meeting4", meeting);
+        Assert.Contains("sound: horrorMusic", meeting);
+        var cut = meeting.Concat(Run("wait 13")).SkipWhile(l => l != "overlay: meeting on meeting0");
+        Assert.Equal(new[] { "overlay: meeting on meeting0", "overlay: meeting on meeting6", "sound: cut", "overlay: meeting on meeting1",
+            "overlay: meeting on meeting2", "overlay: meeting on meeting3", "overlay: meeting on meeting4" }, cut.Where(l => !l.StartsWith("text")));
+        var part2 = Read().Concat(Run("wait 0.6")).ToList();
+        Assert.Contains("overlay: meeting on meeting5", part2);
+        Assert.Contains("overlay: customer on customer1", part2);
+        Assert.Contains("overlay: customer off", part2);
+        Assert.Contains("location: door", part2);
+        var time = Time;
+        Run("wait 1.1");
+        Assert.NotEqual(time, Time);
+        Assert.Contains("text: [fisherman] I look up at the manor. Someone waves to me from one of the windows on the top level.",
+            Go("toCentre", "toBedroom", "window").Concat(Read()));
+    }
 }

@@ -80,7 +80,7 @@ namespace UnityEngine
             var from = time;
             time += Time.deltaTime;
             var clip = playing;
-            foreach (var animationEvent in clip.events.Where(e => e.time > from && e.time <= time + 1e-4f).ToList())
+            foreach (var animationEvent in clip.events.Where(e => e.time > from + 1e-4f && e.time <= time + 1e-4f).ToList())
             {
                 gameObject.SendMessage(animationEvent.functionName);
             }
