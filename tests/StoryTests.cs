@@ -94,4 +94,57 @@ public class StoryTests : Play
         Assert.Contains("text: [fisherman] I look up at the manor. Someone waves to me from one of the windows on the top level.",
             Go("toCentre", "toBedroom", "window").Concat(Read()));
     }
+
+    [Fact]
+    public void DayFourEveningLeadsThroughTheManorToTheCredits()
+    {
+        ToDayFourDream();
+        Run("hold W 0.8", "wait 3");
+        Assert.Equal(6, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        SleepUntil("06:00");
+        Assert.Equal(7, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        Assert.Contains("sound: knock", Output.TakeLast(30));
+        LetTheMayorIn();
+        Assert.Contains("sound: horrorMusic", Output);
+        Assert.Contains("text: [mayor] 'And you're my prey. Good day, fisherman.'", Output);
+        SleepUntil("19:30");
+        Assert.Contains("text: [fisherman] But they're not approaching my house it seems. Their footsteps quiten as they pass by.", Read());
+        SleepUntil("20:00");
+        Assert.Contains("sound: gunshot", Output.TakeLast(30));
+        var mob = Read().Concat(Run("wait 0.6")).ToList();
+        Assert.Contains("text: [fisherman] ...I step outside...", mob);
+        Assert.Contains("location: town", mob);
+        var time = Time;
+        Assert.Contains("location: manorOutside", Go("manor"));
+        var foyer = Run("click bigDoor").Concat(Read()).Concat(Run("wait 0.6")).ToList();
+        Assert.Contains("sound: bigDoor", foyer);
+        Assert.Contains("text: [fisherman] The doors are unlocked...", foyer);
+        Assert.Contains("location: manorFoyer", foyer);
+        Assert.Equal(new[] { "location: manorHallway", "location: vault", "location: body" }, Go("hallway", "vault", "body").Where(l => l.StartsWith("location")));
+        var pocket = Run("click pocket").Concat(Read()).Concat(Run("wait 0.6")).ToList();
+        Assert.Contains("text: [fisherman] Hang on, there's something in his pocket...", pocket);
+        Assert.Contains("location: pocket", pocket);
+        var note = Run("click note").Concat(Read()).ToList();
+        Assert.Contains("overlay: note on note", note);
+        Assert.Contains("text: [meta] [Press the N, O, T & E keys at same time at the MAIN MENU to bring up this symbol again.]", note);
+        Assert.Contains("location: vault", note);
+        Assert.Contains("location: none", note);
+        Assert.Contains("text: [fisherman] ... I can't believe my eyes.", note.Concat(Run("wait 3.2")).Concat(Read()));
+        Assert.Null(Scene.CreditText.text);
+        Run("wait 3.1");
+        Assert.NotNull(Scene.CreditText.text);
+        Assert.Equal(time, Time);
+    }
+
+    [Fact]
+    public void CreditsFollowEachOtherAndEndOnEscape()
+    {
+        ToTitle();
+        Get<Credits>().StartCredits();
+        var lines = Enumerable.Range(0, 23).Select(_ => { Run("wait 1"); return Scene.CreditText.text; }).Distinct().ToList();
+        Assert.Equal(5, lines.Count);
+        Assert.Equal("a game by welvevia", lines[1]);
+        Assert.Equal("press Escape to quit", lines[4]);
+        Assert.Equal(new[] { "quit" }, Run("key Escape"));
+    }
 }
