@@ -64,4 +64,101 @@ public class NightTests : Play
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.True(Scene.Cursor.transform.GetChild(0).gameObject.activeSelf);
     }
+
+    private string Location => Scene.Locations.FirstOrDefault(l => l.Value.activeSelf).Key ?? "none";
+
+    private string Intruder => Scene.BedView.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite.name;
+
+    [Fact]
+    public void SleepingNeedsFishingFirstThenFadesAndRests()
+    {
+        ToMorning();
+        Read();
+        Assert.Contains("text: [fisherman] I shouldn't sleep right now.", Run("click bed").Concat(Read()));
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        var bed = Go("Return", "toCentre", "toBedroom", "bed").Concat(Read()).ToList();
+        Assert.Contains("location: bed", bed);
+        Assert.Contains("buttons: Exit Bed", bed);
+        Assert.Contains("text: [meta] [You can press T when in bed to read this tutorial again.]", bed);
+        Assert.Contains("text: [meta] [You can press T when in bed to read this tutorial again.]", Run("key T").Concat(Read()));
+        Run("hold LeftControl 2");
+        Assert.Equal("bed", Location);
+        Run("click lamp");
+        Player.Tire(50);
+        var fatigue = Player.GetFatigue();
+        Input.Hold(new[] { KeyCode.LeftControl });
+        Run("wait 0.9");
+        Assert.Equal("bed", Location);
+        Assert.True(Scene.SleepBlocker.activeSelf);
+        Run("wait 0.2");
+        Assert.Equal("none", Location);
+        var minutes = int.Parse(Time.Substring(3));
+        Run("wait 2");
+        Assert.InRange((int.Parse(Time.Substring(3)) - minutes + 60) % 60, 7, 8);
+        Assert.InRange(fatigue - Player.GetFatigue(), 8, 9);
+        Input.Hold(new KeyCode[0]);
+        Run("wait 0.1");
+        Assert.Equal("bed", Location);
+        minutes = int.Parse(Time.Substring(3));
+        Run("wait 2");
+        Assert.InRange((int.Parse(Time.Substring(3)) - minutes + 60) % 60, 1, 2);
+    }
+
+    [Fact]
+    public void BedViewStepsWithinItsLimits()
+    {
+        ToTitle();
+        Run("click Play");
+        Read();
+        Run("wait 9");
+        Read();
+        Read();
+        Run("hover bedLeft", "wait 0.2");
+        Assert.Equal(-52, Scene.BedView.position.x);
+        Run("wait 1");
+        Assert.Equal(-20, Scene.BedView.position.x);
+        Run("unhover", "hover bedRight", "wait 0.2");
+        Assert.Equal(-36, Scene.BedView.position.x);
+        Run("wait 2");
+        Assert.Equal(-100, Scene.BedView.position.x);
+    }
+
+    [Fact]
+    public void IntruderMovesWhileAsleepAndIsHeldBackWhenSpotted()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        Go("Return", "toCentre", "toBedroom", "bed");
+        Read();
+        Run("click lamp");
+        Input.Hold(new[] { KeyCode.LeftControl });
+        for (var i = 0; i < 100000 && Intruder != "intruderDoorway"; i++)
+        {
+            Run("wait 0.02");
+        }
+        Assert.False(Door.GetIsDoorLocked());
+        Assert.Equal("centreOpenDay", Scene.Locations["centre"].GetComponent<SpriteRenderer>().sprite.name);
+        Input.Hold(new KeyCode[0]);
+        Run("wait 0.5");
+        Assert.Equal("noIntruder", Intruder);
+        Input.Hold(new[] { KeyCode.LeftControl });
+        for (var i = 0; i < 100000 && Intruder == "noIntruder"; i++)
+        {
+            Run("wait 0.02");
+        }
+        Assert.Equal("intruderDoorway", Intruder);
+        for (var i = 0; i < 100000 && Intruder == "intruderDoorway"; i++)
+        {
+            Run("wait 0.02");
+        }
+        Assert.Equal("intruderWardrobe", Intruder);
+        Input.Hold(new KeyCode[0]);
+        Run("wait 0.7");
+        Assert.Equal("intruderWardrobe", Intruder);
+        Run("hover bedLeft", "wait 1", "unhover");
+        Assert.Equal("noIntruder", Intruder);
+    }
 }
