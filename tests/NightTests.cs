@@ -22,6 +22,10 @@ public class NightTests : Play
         Assert.Contains("text: [mayor] 'So. What do you say?'", text);
         Assert.Contains("location: bed", text);
         Assert.Contains("sound: wakeUp", text);
+        Run("wait 0.6", "click lamp", "click Exit Bed", "wait 0.5");
+        var pier = Go("toCentre", "toPier").Concat(Read()).ToList();
+        Assert.Contains(pier, l => l.EndsWith("] He walks into the water, fills it up, and heads back. What the hell is he doing?"));
+        Assert.DoesNotContain(Go("toCentre", "toPier"), l => l.StartsWith("text"));
     }
 
     [Fact]
