@@ -13,8 +13,10 @@ public class NightTests : Play
         Assert.Contains("location: dream", night);
         Assert.Equal("00:00", Time);
         Assert.False(Scene.Cursor.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         var walk = Run("hold W 1.5");
         Assert.Equal(3, walk.Count(l => l == "sound: footstep"));
+        Assert.Equal("00:00", Time);
         var fall = Run("hold W 1", "wait 3");
         Assert.Contains("sound: dreamSplash", fall);
         Assert.Contains("location: brain", fall);
@@ -33,10 +35,7 @@ public class NightTests : Play
     {
         ToMorning();
         Read();
-        Go("toCentre", "toDoor", "lock");
-        WaitUntil("21:01");
-        Run("click door", "wait 1.2");
-        Read();
+        LetTheFirstMayorIn();
         WaitUntil("05:00");
         Read();
         var death = Output.SkipWhile(l => !l.Contains("location: death")).ToList();
@@ -112,12 +111,7 @@ public class NightTests : Play
     [Fact]
     public void BedViewStepsWithinItsLimits()
     {
-        ToTitle();
-        Run("click Play");
-        Read();
-        Run("wait 9");
-        Read();
-        Read();
+        ToWakingUp();
         Run("hover bedLeft", "wait 0.2");
         Assert.Equal(-52, Scene.BedView.position.x);
         Run("wait 1");
@@ -131,13 +125,7 @@ public class NightTests : Play
     [Fact]
     public void IntruderMovesWhileAsleepAndIsHeldBackWhenSpotted()
     {
-        ToMorning();
-        Read();
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return", "toCentre", "toBedroom", "bed");
-        Read();
-        Run("click lamp");
+        ToBed();
         Input.Hold(new[] { KeyCode.LeftControl });
         for (var i = 0; i < 100000 && Intruder != "intruderDoorway"; i++)
         {

@@ -130,10 +130,7 @@ public class PlaceTests : Play
         Read();
         Go("toCentre", "toKitchen");
         Assert.Contains("text: [fisherman] I don't have any food in my fridge.", Run("click fridge").Concat(Read()));
-        Go("toCentre", "toDoor", "lock");
-        WaitUntil("21:01");
-        Run("click door", "wait 1.2");
-        Read();
+        LetTheFirstMayorIn();
         Go("toCentre", "toKitchen", "fridge");
         Assert.Contains("overlay: eatingFish on eatingFish", Output.TakeLast(5));
         var thoughts = Read();

@@ -65,8 +65,8 @@ public abstract class Play
     /// <summary>From the boot screen to the title.</summary>
     protected void ToTitle() => Run("wait 3.5", "key Return", "wait 3");
 
-    /// <summary>From the title through the opening, out of bed at 06:00 in the bedroom.</summary>
-    protected void ToMorning()
+    /// <summary>From the title through the opening, awake in bed.</summary>
+    protected void ToWakingUp()
     {
         ToTitle();
         Run("click Play");
@@ -74,9 +74,24 @@ public abstract class Play
         Run("wait 9");
         Read();
         Read();
+    }
+
+    /// <summary>From the title through the opening, out of bed at 06:00 in the bedroom.</summary>
+    protected void ToMorning()
+    {
+        ToWakingUp();
         Run("click lamp", "click Exit Bed");
         Read();
         Run("wait 0.5");
+    }
+
+    /// <summary>To the door, unlocked, until the mayor knocks at 21:01 on day 1; the door opened and his visit read.</summary>
+    protected void LetTheFirstMayorIn()
+    {
+        Go("toCentre", "toDoor", "lock");
+        WaitUntil("21:01");
+        Run("click door", "wait 1.2");
+        Read();
     }
 
     /// <summary>Clicks each object in turn, letting each move finish.</summary>
@@ -89,10 +104,8 @@ public abstract class Play
         Read();
         Go("toCentre", "toPier", "ocean");
         Read();
-        Go("Return", "toCentre", "toDoor", "lock");
-        WaitUntil("21:01");
-        Run("click door", "wait 1.2");
-        Read();
+        Go("Return");
+        LetTheFirstMayorIn();
         Go("toCentre", "toBedroom", "bed");
         Read();
         Run("click lamp");
@@ -142,20 +155,26 @@ public abstract class Play
         Run("click lamp");
     }
 
+    /// <summary>Day 1 from the morning: fishing once so that sleep is allowed, the places given on the way back, then in bed with the lamp off.</summary>
+    protected void ToBed(params string[] via)
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        Go(new[] { "Return", "toCentre" }.Concat(via).Concat(new[] { "toBedroom", "bed" }).ToArray());
+        Read();
+        Run("click lamp");
+    }
+
     /// <summary>
     /// Days 1 to 3 asleep, with the inspector's invincible flag set and the door left open: the mayor let in
     /// on the first two evenings, up to the day-3 meeting at 22:02.
     /// </summary>
     protected void ToMeeting()
     {
-        ToMorning();
+        ToBed("toDoor", "lock", "door", "toCentre");
         Scenes.Set(Get<Difficulty>(), "invincible", true);
-        Read();
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return", "toCentre", "toDoor", "lock", "door", "toCentre", "toBedroom", "bed");
-        Read();
-        Run("click lamp");
         SleepUntil("21:01");
         LetTheMayorIn();
         SleepUntil("21:01");

@@ -11,8 +11,8 @@ public class RuleTests : Play
     [Fact]
     public void BlockersTakeClicksAndHiddenObjectsCannotBeClicked()
     {
-        ToMorning();
-        Run("click window");
+        ToBed();
+        Run("click lamp", "click Exit Bed", "wait 0.5", "click window");
         var memo = Run("click toCentre", "wait 0.5");
         Assert.Contains(memo, l => l.StartsWith("text: "));
         Assert.Equal("bedroom", Location);
@@ -22,10 +22,7 @@ public class RuleTests : Play
         Run("click toCentre", "wait 0.5");
         Assert.Equal("bedroom", Location);
         CustomClickBlocker.SetActive(false);
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return", "toCentre", "toBedroom", "bed");
-        Read();
+        Go("bed");
         Run("click lamp", "hold LeftControl 1.5");
         Assert.True(Scene.SleepBlocker.activeSelf);
         Assert.Empty(Run("click lamp"));
@@ -55,13 +52,7 @@ public class RuleTests : Play
     [Fact]
     public void IntruderInTheBedroomKillsAfterTheDaysCutoff()
     {
-        ToMorning();
-        Read();
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return", "toCentre", "toBedroom", "bed");
-        Read();
-        Run("click lamp");
+        ToBed();
         var intruder = Scene.BedView.GetChild(0).GetComponent<UnityEngine.UI.Image>();
         Input.Hold(new[] { KeyCode.LeftControl });
         for (var i = 0; i < 100000 && intruder.sprite.name != "intruderWardrobe"; i++)
@@ -84,14 +75,8 @@ public class RuleTests : Play
     [Fact]
     public void MissingTheNewcomerOnDayTwoMarksDeath()
     {
-        ToMorning();
+        ToBed("toDoor", "lock", "door", "toCentre");
         Example.Scenes.Set(Get<Difficulty>(), "invincible", true);
-        Read();
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return", "toCentre", "toDoor", "lock", "door", "toCentre", "toBedroom", "bed");
-        Read();
-        Run("click lamp");
         SleepUntil("21:01");
         LetTheMayorIn();
         var marked = typeof(GameTime).GetField("ensuredDeath", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -107,12 +107,7 @@ public class StartTests : Play
     [Fact]
     public void LampTogglesAndExitBedStartsTheClock()
     {
-        ToTitle();
-        Run("click Play");
-        Read();
-        Run("wait 9");
-        Read();
-        Read();
+        ToWakingUp();
         Assert.Equal(new[] { "sound: hover", "sound: lamp", "buttons: Exit Bed" }, Run("click lamp"));
         Assert.Equal("lampOn", Scene.Clickables.First(c => c.Name == "lamp").Object.GetComponent<UnityEngine.UI.Image>().sprite.name);
         Assert.Equal(new[] { "sound: lamp", "buttons: none" }, Run("click lamp"));
