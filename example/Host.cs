@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -18,8 +19,9 @@ namespace Example
 
         private readonly Action<string> print;
         private readonly Dictionary<string, string> overlays = new Dictionary<string, string>();
-        private string location, buttons, text, screen;
-        private bool sawTyping;
+        private static readonly FieldInfo lineField = typeof(TextWriter).GetField("textToWrite", BindingFlags.Instance | BindingFlags.NonPublic);
+        private string location, buttons, screen, line;
+        private bool printed;
         private Clickable hovered, pressed;
 
         public Scenes Scene { get; private set; }
@@ -46,7 +48,7 @@ namespace Example
             print("scene: " + index);
             Scene = index == 0 ? Scenes.BootScene() : Scenes.GameScene();
             overlays.Clear();
-            (location, buttons, text, hovered, pressed) = ("none", "none", null, null, null);
+            (location, buttons, line, hovered, pressed) = ("none", "none", null, null, null);
         }
 
         private void Sound(AudioSource source, AudioClip clip)
@@ -285,20 +287,28 @@ namespace Example
             }
             if (Scene.TextWriter != null)
             {
-                if (Scene.TextWriter.IsTyping())
+                // A line counts once the box holds all of it; one finished and followed in the same frame still counts.
+                var typing = Scene.TextWriter.IsTyping();
+                var target = (string)lineField.GetValue(Scene.TextWriter);
+                if (!ReferenceEquals(target, line) || typing && printed)
                 {
-                    sawTyping = true;
+                    PrintLine();
+                    (line, printed) = (target, false);
                 }
-                else
+                if (!typing)
                 {
-                    var line = Scene.Textbox.text;
-                    if (!string.IsNullOrEmpty(line) && (sawTyping || line != text))
-                    {
-                        var colour = Scene.Colours.TryGetValue(Scene.Textbox.color, out var speaker) ? speaker : "none";
-                        print("text: [" + colour + "] " + (text = line));
-                    }
-                    sawTyping = false;
+                    PrintLine();
                 }
+            }
+        }
+
+        private void PrintLine()
+        {
+            if (!printed && line != null && Scene.Textbox.text == line)
+            {
+                printed = true;
+                var colour = Scene.Colours.TryGetValue(Scene.Textbox.color, out var speaker) ? speaker : "none";
+                print("text: [" + colour + "] " + line);
             }
         }
 
