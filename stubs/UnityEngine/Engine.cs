@@ -143,7 +143,6 @@ namespace UnityEngine
     {
         internal static double exactTime;
         public static float deltaTime => Engine.FrameTime;
-        public static float time => (float)exactTime;
     }
 
     public enum KeyCode
