@@ -36,7 +36,7 @@ public class DayTests : Play
         Assert.Equal(new[] { "centre", "door", "centre", "kitchen", "centre", "pier", "centre", "bedroom" },
             path.Where(l => l.StartsWith("location: ")).Select(l => l.Substring(10)));
         Assert.Contains("text: [fisherman] The storage room. I locked it and lost the damn key.", Go("toCentre", "toStorage").Concat(Read()));
-        Assert.Equal("centre", Scene.Locations.First(l => l.Value.activeSelf).Key);
+        Assert.Equal("centre", Location);
     }
 
     [Fact]

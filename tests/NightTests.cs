@@ -41,7 +41,7 @@ public class NightTests : Play
         var death = Output.SkipWhile(l => !l.Contains("location: death")).ToList();
         Assert.Contains("text: [death] YOU", death);
         Assert.Equal("deathVoice", Scene.Voice.clip.name);
-        Assert.Equal("none", Scene.Locations.FirstOrDefault(l => l.Value.activeSelf).Key ?? "none");
+        Assert.Equal("none", Location);
         Assert.DoesNotContain("buttons: Checkpoint | Restart", Run("wait 9.5"));
         Assert.Contains("buttons: Checkpoint | Restart", Run("wait 0.6"));
         Assert.Contains("sound: bell", Run("click Checkpoint"));
@@ -67,8 +67,6 @@ public class NightTests : Play
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.True(Scene.Cursor.transform.GetChild(0).gameObject.activeSelf);
     }
-
-    private string Location => Scene.Locations.FirstOrDefault(l => l.Value.activeSelf).Key ?? "none";
 
     private string Intruder => Scene.BedView.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite.name;
 
@@ -96,16 +94,16 @@ public class NightTests : Play
         Assert.True(Scene.SleepBlocker.activeSelf);
         Run("wait 0.2");
         Assert.Equal("none", Location);
-        var minutes = int.Parse(Time.Substring(3));
+        var minutes = Minutes;
         Run("wait 2");
-        Assert.InRange((int.Parse(Time.Substring(3)) - minutes + 60) % 60, 7, 8);
+        Assert.InRange(Minutes - minutes, 7, 8);
         Assert.InRange(fatigue - Player.GetFatigue(), 8, 9);
         Input.Hold(new KeyCode[0]);
         Run("wait 0.1");
         Assert.Equal("bed", Location);
-        minutes = int.Parse(Time.Substring(3));
+        minutes = Minutes;
         Run("wait 2");
-        Assert.InRange((int.Parse(Time.Substring(3)) - minutes + 60) % 60, 1, 2);
+        Assert.InRange(Minutes - minutes, 1, 2);
     }
 
     [Fact]

@@ -35,22 +35,6 @@ public class PlaceTests : Play
         Assert.Contains("overlay: solvedBox on solvedBox0", Go("puzzleBox"));
     }
 
-    private Example.Clickable Splotch()
-    {
-        for (var i = 0; i < 600; i++)
-        {
-            var splotch = Scene.Spawned().FirstOrDefault(c => c.Name.StartsWith("splotch") && c.Allowed());
-            if (splotch != null)
-            {
-                return splotch;
-            }
-            Run("wait 0.1");
-        }
-        return null;
-    }
-
-    private int Minutes => int.Parse(Time.Substring(0, 2)) * 60 + int.Parse(Time.Substring(3));
-
     private void Fish()
     {
         ToMorning();
@@ -63,7 +47,7 @@ public class PlaceTests : Play
     {
         Fish();
         Assert.Contains("text: [meta] [You can press T when fishing to read this tutorial again. Spend your time wisely.]", Read());
-        Assert.Equal(6, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        Assert.Equal(6, Splotches);
         var time = Minutes;
         Run("wait 5");
         Assert.InRange(Minutes - time, 19, 20);

@@ -48,6 +48,28 @@ public abstract class Play
 
     protected string Time => Scene.TimeText.text;
 
+    /// <summary>The clock as minutes since midnight.</summary>
+    protected int Minutes => int.Parse(Time.Substring(0, 2)) * 60 + int.Parse(Time.Substring(3));
+
+    protected string Location => Scene.Locations.FirstOrDefault(l => l.Value.activeSelf).Key ?? "none";
+
+    protected int Splotches => Scene.Spawned().Count(c => c.Name.StartsWith("splotch"));
+
+    /// <summary>Waits for a splotch whose interact icon shows.</summary>
+    protected Example.Clickable Splotch()
+    {
+        for (var i = 0; i < 600; i++)
+        {
+            var splotch = Scene.Spawned().FirstOrDefault(c => c.Name.StartsWith("splotch") && c.Allowed());
+            if (splotch != null)
+            {
+                return splotch;
+            }
+            Run("wait 0.1");
+        }
+        return null;
+    }
+
     /// <summary>Waits, reading any message that shows, until the clock reads the given time.</summary>
     protected void WaitUntil(string time)
     {

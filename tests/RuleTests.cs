@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>The rules the jobs rest on: the click blockers, refused puzzle moves, the day's cutoffs and the required meeting.</summary>
 public class RuleTests : Play
 {
-    private string Location => Scene.Locations.FirstOrDefault(l => l.Value.activeSelf).Key ?? "none";
-
     [Fact]
     public void BlockersTakeClicksAndHiddenObjectsCannotBeClicked()
     {

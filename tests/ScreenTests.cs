@@ -32,11 +32,7 @@ public class ScreenTests : Play
         Read();
         Go("toPier", "ocean");
         Read();
-        for (var i = 0; i < 200 && !Scene.Spawned().Any(c => c.Name.StartsWith("splotch") && c.Allowed()); i++)
-        {
-            Run("wait 0.5");
-        }
-        Run("hover " + Scene.Spawned().First(c => c.Name.StartsWith("splotch") && c.Allowed()).Name);
+        Run("hover " + Splotch().Name);
         Assert.Equal("hook", Shape);
     }
 

@@ -100,9 +100,9 @@ public class StoryTests : Play
     {
         ToDayFourDream();
         Run("hold W 0.8", "wait 3");
-        Assert.Equal(6, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        Assert.Equal(6, Splotches);
         SleepUntil("06:00");
-        Assert.Equal(7, Scene.Spawned().Count(c => c.Name.StartsWith("splotch")));
+        Assert.Equal(7, Splotches);
         Assert.Contains("sound: knock", Output.TakeLast(30));
         LetTheMayorIn();
         Assert.Contains("sound: horrorMusic", Output);
