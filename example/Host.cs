@@ -103,6 +103,7 @@ namespace Example
                     pressed = Find(rest);
                     if (pressed?.Down != null && Free())
                     {
+                        Hover(pressed);
                         Input.PressMouseButton();
                         pressed.Down();
                     }
@@ -184,7 +185,7 @@ namespace Example
             }
         }
 
-        /// <summary>While a message shows, any click goes to the dialogue; a blocker takes it; then a shown button or object.</summary>
+        /// <summary>While a message shows, any click goes to the dialogue; a blocker takes it; then a shown button (they come first) or object.</summary>
         private void Click(string name)
         {
             Input.PressMouseButton();
@@ -197,16 +198,7 @@ namespace Example
             {
                 return;
             }
-            var buttonScript = Scene.Managers?.GetComponent<Buttons>();
-            if (Scene.Button1?.activeInHierarchy == true && Scene.Button1Text.text == name)
-            {
-                buttonScript.PerformButton1();
-            }
-            else if (Scene.Button2?.activeInHierarchy == true && Scene.Button2Text.text == name)
-            {
-                buttonScript.PerformButton2();
-            }
-            else if (Find(name) is { Click: not null } target)
+            if (Find(name) is { Click: not null } target)
             {
                 Hover(target);
                 target.Click();

@@ -119,19 +119,19 @@ public class Fishing : MonoBehaviour
     }
 
     /// <summary>
-    /// Speeds game time while fishing. The first session also shows the tutorial and unlocks
-    /// sleeping.
+    /// Speeds game time while fishing and unlocks sleeping. The first session also shows the
+    /// tutorial.
     /// </summary>
     public void StartFishing()
     {
         isFishing = true;
         GameTime.UpdateTimeScale(fishingAccelerationSpeed);
+        Sleep.AllowSleep();
 
         if(!hadTutorial)
         {
             hadTutorial = true;
             TutorialMessage();
-            Sleep.AllowSleep();
         }
     }
 

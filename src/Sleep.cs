@@ -335,7 +335,7 @@ public class Sleep : MonoBehaviour
 
     /// <summary>
     /// The underwater loop started for the dream text is stopped here. isDreaming is cleared so the
-    /// Update sleep logic can run again.
+    /// Update sleep logic can run again, and isSleeping so the player wakes up awake.
     /// </summary>
     public void WakeUp()
     {
@@ -347,6 +347,7 @@ public class Sleep : MonoBehaviour
 
 
         isDreaming = false;
+        isSleeping = false;
 
         // Visuals
         BackgroundManager.MoveToInstant("bed");

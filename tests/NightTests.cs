@@ -24,6 +24,10 @@ public class NightTests : Play
         Assert.Contains("text: [mayor] 'So. What do you say?'", text);
         Assert.Contains("location: bed", text);
         Assert.Contains("sound: wakeUp", text);
+        Player.Tire(50);
+        var fatigue = Player.GetFatigue();
+        Run("wait 2");
+        Assert.InRange(Player.GetFatigue() - fatigue, 0, 1);
         Run("wait 0.6", "click lamp", "click Exit Bed", "wait 0.5");
         var pier = Go("toCentre", "toPier").Concat(Read()).ToList();
         Assert.Contains(pier, l => l.EndsWith("] He walks into the water, fills it up, and heads back. What the hell is he doing?"));
@@ -104,6 +108,26 @@ public class NightTests : Play
         minutes = Minutes;
         Run("wait 2");
         Assert.InRange(Minutes - minutes, 1, 2);
+    }
+
+    [Fact]
+    public void FishingAfterADayOneCheckpointAllowsSleepAgain()
+    {
+        ToMorning();
+        Read();
+        Go("toCentre", "toPier", "ocean");
+        Read();
+        Go("Return");
+        WaitUntil("21:59");
+        Run("wait 1.2");
+        Read();
+        Run("wait 3.1", "click Checkpoint");
+        Read();
+        Run("click lamp", "click lamp", "click Exit Bed");
+        Read();
+        Run("wait 0.5");
+        Go("toCentre", "toPier", "ocean", "Return", "toCentre", "toBedroom");
+        Assert.Contains("location: bed", Go("bed"));
     }
 
     [Fact]

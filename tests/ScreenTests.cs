@@ -32,7 +32,9 @@ public class ScreenTests : Play
         Read();
         Go("toPier", "ocean");
         Read();
-        Run("hover " + Splotch().Name);
+        Assert.Equal(new[] { "sound: hover" }, Run("hover Return"));
+        Assert.Equal("select", Shape);
+        Run("press " + Splotch().Name);
         Assert.Equal("hook", Shape);
     }
 

@@ -40,7 +40,7 @@ public class StartTests : Play
     public void QuitButtonAndEscapeQuit()
     {
         ToTitle();
-        Assert.Equal(new[] { "quit" }, Run("click Quit"));
+        Assert.Equal(new[] { "sound: hover", "quit" }, Run("click Quit"));
         Assert.True(Host.Quit);
     }
 

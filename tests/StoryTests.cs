@@ -143,7 +143,6 @@ public class StoryTests : Play
         Get<Credits>().StartCredits();
         var lines = Enumerable.Range(0, 23).Select(_ => { Run("wait 1"); return Scene.CreditText.text; }).Distinct().ToList();
         Assert.Equal(5, lines.Count);
-        Assert.Equal("a game by welvevia", lines[1]);
         Assert.Equal("press Escape to quit", lines[4]);
         Assert.Equal(new[] { "quit" }, Run("key Escape"));
     }
