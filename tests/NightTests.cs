@@ -113,17 +113,13 @@ public class NightTests : Play
     [Fact]
     public void FishingAfterADayOneCheckpointAllowsSleepAgain()
     {
-        ToMorning();
-        Read();
-        Go("toCentre", "toPier", "ocean");
-        Read();
-        Go("Return");
+        ToBed();
         WaitUntil("21:59");
         Run("wait 1.2");
         Read();
         Run("wait 3.1", "click Checkpoint");
         Read();
-        Run("click lamp", "click lamp", "click Exit Bed");
+        Run("click lamp", "click Exit Bed");
         Read();
         Run("wait 0.5");
         Go("toCentre", "toPier", "ocean", "Return", "toCentre", "toBedroom");
