@@ -105,8 +105,8 @@ public class AudioManager : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
         
-        // The volume is set to the exact target even if another fade interrupted this one.
-        mixer1.SetFloat(parameterName, endVolume);
+        // The volume is set to the exact target unless another fade interrupted this one.
+        if (isFadingIn) mixer1.SetFloat(parameterName, endVolume);
         
         isFadingIn = false;
     }
@@ -127,7 +127,7 @@ public class AudioManager : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
         
-        mixer1.SetFloat(parameterName, -80);
+        if (isFadingOut) mixer1.SetFloat(parameterName, -80);
         
         isFadingOut = false;
     }

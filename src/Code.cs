@@ -50,6 +50,7 @@ public class Code : MonoBehaviour
 
     private void AddNumber(char number)
     {
+        if (paused) return; //a digit pressed in the same frame as the fourth one is not taken
         AudioManager.Play("beep");
         guess += number;
 

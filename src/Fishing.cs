@@ -29,6 +29,7 @@ public class Fishing : MonoBehaviour
     private float timer;
 
     private bool isReeling = false;
+    private int reelCount; //numbers each reel, so a let-go reel's coroutine knows a newer one took over
 
     [SerializeField]
     private GameObject indicator;
@@ -193,6 +194,7 @@ public class Fishing : MonoBehaviour
         int numberOfEscape = Random.Range(reelBaseline, reelBaseline + 100);
 
         isReeling = true;
+        int reelNumber = ++reelCount;
 
         IEnumerator ReelSplotch()
         {
@@ -224,6 +226,7 @@ public class Fishing : MonoBehaviour
                 }
 
                 yield return new WaitForSeconds(reelInterval);
+                if (reelNumber != reelCount) yield break;
             }
 
             indicator.transform.localScale = new Vector3(0, 1, 1);

@@ -402,6 +402,9 @@ public class GameTime : MonoBehaviour
         hour = 6;
         minute = 0;
         timeStoppedPermanent = false;
+        // The queue and the door are reset before BeginTime, so the 06:00 event it fires stays.
+        Register.Reset();
+        Door.Reset();
         BeginTime();
         
         UpdateTimeText();
@@ -411,16 +414,11 @@ public class GameTime : MonoBehaviour
         }
         BackgroundManager.SwapSpritesStatic(true);
 
-        Register.Reset();
-        Door.Reset();
         Difficulty.ResetDifficulty();
         ensuredDeath = false;
         Sleep.WakeUpStatic();
         Sleep.SetIsDead(false);
 
-        // Reloads the day's events again after the resets so that an event at 06:00 fires once
-        // CheckEvents runs.
-        LoadGameEvents();
         UpdateTimeText();
         CheckEvents();
     }

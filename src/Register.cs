@@ -131,7 +131,7 @@ public class Register : MonoBehaviour
         {
             playerAtRegister = false;
             customer.CloseOverlay();
-            waitingLine.Remove(waitingLine[0]);
+            waitingLine.Remove(customer);
             Centre.PersonLeaves();
             AudioManager.PlayOneShot("walkAway", 1.5f);
 

@@ -48,7 +48,7 @@ public class NightTests : Play
         Assert.Equal("none", Location);
         Assert.DoesNotContain("buttons: Checkpoint | Restart", Run("wait 9.5"));
         Assert.Contains("buttons: Checkpoint | Restart", Run("wait 0.6"));
-        Assert.Contains("sound: bell", Run("click Checkpoint"));
+        Assert.Single(Run("click Checkpoint"), "sound: bell");
         Assert.Equal("06:00", Time);
         Assert.Equal("3", Scene.FishText.text);
         Assert.Equal(0, Player.GetFatigue());
