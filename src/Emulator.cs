@@ -39,14 +39,14 @@ public class Emulator : MonoBehaviour
         if(canStart && Input.GetKeyDown(KeyCode.Return))
         {
             canStart = false;
-            StartCoroutine(cs());
+            StartCoroutine(LoadingRoutine());
         }
     }
 
     /// <summary>
     /// Cycles the loading dots for about 2.1 seconds in total before loading build index 1.
     /// </summary>
-    private IEnumerator cs()
+    private IEnumerator LoadingRoutine()
     {
         emulatorText.text = message + "Loading.";
         yield return new WaitForSeconds(0.5f);

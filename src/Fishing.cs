@@ -73,17 +73,17 @@ public class Fishing : MonoBehaviour
         instance.flashlight.SetActive(isVisible);
     }
 
-    public static void FillOceanStatic(int fish)
+    public static void FillOceanStatic(int day)
     {
-        instance.FillOcean(fish);
+        instance.FillOcean(day);
     }
 
     private bool isFishing = false;
 
     /// <summary>
-    /// Despite the static wrapper's parameter name, this takes a day. Days 1 to 4 give 4, 3, 4 and
-    /// 5 fish; any other day gives 0. The loop counts all splotches, so fish already present or
-    /// caught shrink how many get added, and the two base splotches are why 2 is added.
+    /// Days 1 to 4 give 4, 3, 4 and 5 fish; any other day gives 0. The loop counts all splotches,
+    /// so fish already present or caught shrink how many get added, and the two base splotches are
+    /// why 2 is added.
     /// </summary>
     private void FillOcean(int day)
     {

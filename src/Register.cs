@@ -127,7 +127,7 @@ public class Register : MonoBehaviour
 
         // Removing from the queue is deferred until the thanks dialogue finishes, so the customer
         // stays at index 0 until then.
-        void approach()
+        void CustomerLeaves()
         {
             playerAtRegister = false;
             customer.CloseOverlay();
@@ -141,7 +141,7 @@ public class Register : MonoBehaviour
             }
         }
 
-        customer.Thank(approach);
+        customer.Thank(CustomerLeaves);
 
         
 

@@ -39,7 +39,7 @@ public class Sleep : MonoBehaviour
 
     
     // DEBUG
-    public static void DEBUG_1() { instance.inBed = false; }
+    public static void DEBUG_GetOutOfBed() { instance.inBed = false; }
 
 
     /// <summary>

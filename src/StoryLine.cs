@@ -100,9 +100,9 @@ public class StoryLine : MonoBehaviour
     {
         // Plays the cut as a timed run of overlay frames (0, 6, 1, 2, 3), about 12.7 seconds in
         // total, and then continues the scene.
-        StartCoroutine(coroutine());
+        StartCoroutine(CutRoutine());
 
-        IEnumerator coroutine()
+        IEnumerator CutRoutine()
         {
             BackgroundManager.EditOverlay("meeting", true, 0);
             yield return new WaitForSeconds(3.1f);

@@ -26,7 +26,7 @@ public class Travel : MonoBehaviour
         instance = this;        
     }
 
-    public static void DEBUG_1()
+    public static void DEBUG_SkipFirstWaking()
     {
         instance.firstTimeWaking = false;
     }
