@@ -19,7 +19,6 @@ public class Piece : MonoBehaviour
 
     public void MovePiece(PieceType piece, Vector2Int delta)
     {
-        GameObject pieceToMove;
         switch (piece)
         {
             case PieceType.KEYBOX:
@@ -41,11 +40,10 @@ public class Piece : MonoBehaviour
                 pieceToMove = keyBox;
                 break;
         }
-        this.pieceToMove = pieceToMove;
         // Grid steps are turned into world units: y is flipped because grid y points down, then
-        // scaled by 30 (Tile.UNIT). For example, RIGHT (1,0) becomes (30,0) and UP (0,-1) becomes
+        // scaled by Tile.UNIT (30). For example, RIGHT (1,0) becomes (30,0) and UP (0,-1) becomes
         // (0,30).
-        delta *= new Vector2Int(1, -1) * 30;
+        delta *= new Vector2Int(1, -1) * Tile.UNIT;
         pieceToMove.transform.position = pieceToMove.transform.position + new Vector3(delta.x, delta.y, 0);
         AudioManager.PlayOneShot("woodSlide");
         CheckProgress();

@@ -79,8 +79,7 @@ public class Puzzle : MonoBehaviour
             {
                 if (tiles[i, j] != null)
                 {
-                    Tile tile = tiles[i, j];
-                    tile.SetToStartingState();
+                    tiles[i, j].SetToStartingState();
                 }
             }
         }
@@ -138,8 +137,8 @@ public class Puzzle : MonoBehaviour
         // Code to slide all pieces of the chosen type in the target direction
         void SlideTile(int tileNumber)
         {
-            // The divide and remainder by 8 rely on the row-major indexing with COLUMNS = 8.
-            Tile tile = tiles[tileNumber / 8, tileNumber % 8];
+            // The divide and remainder by COLUMNS rely on the row-major indexing.
+            Tile tile = tiles[tileNumber / COLUMNS, tileNumber % COLUMNS];
             if (tile.GetPieceType() == pieceType)
             {
                 Tile targetTile = tiles[tile.GetPosition().y + delta.y, tile.GetPosition().x + delta.x];
@@ -155,7 +154,7 @@ public class Puzzle : MonoBehaviour
         for (int i = 0; i < SIZE; i++)
         {
             if (BLANKINDEXES.Contains(i)) { continue; }
-            Tile tile = tiles[i / 8, i % 8];
+            Tile tile = tiles[i / COLUMNS, i % COLUMNS];
             if (tile.GetPieceType() == pieceType)
             {
                 // Bounds are hardcoded to rows 0-4 and columns 0-7, matching ROWS and COLUMNS.
@@ -173,7 +172,7 @@ public class Puzzle : MonoBehaviour
         }
         
         // We want to start from the top of the grid or the left side of the grid when sliding up or left
-        bool startFromTop = (direction == Direction.UP || direction == Direction.LEFT) ? true : false;
+        bool startFromTop = direction == Direction.UP || direction == Direction.LEFT;
 
         // Cells are moved starting from the leading edge. Otherwise a cell would move into a spot
         // its own piece still fills and be blocked, splitting the piece.

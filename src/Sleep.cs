@@ -288,8 +288,6 @@ public class Sleep : MonoBehaviour
         // Lock cursor
         Cursor.lockState = CursorLockMode.Locked;
         GameCursor.SetCursorVisible(false);
-
-        int day = GameTime.GetDay();
     }
 
     public static void EndDreamStatic()

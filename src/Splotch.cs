@@ -91,8 +91,7 @@ public class Splotch : MonoBehaviour
         // Colours transparency based on depth
         spriteRenderer.color = new Color(1, 1, 1, AlphaFromDepth(depth));
 
-        bool enableIcon = (depth >= 0.5f) ? true : false;
-        interactImage.enabled = enableIcon;
+        interactImage.enabled = depth >= 0.5f;
     }
 
     public void InitialisePositionAndDepth()

@@ -150,8 +150,7 @@ public class StoryLine : MonoBehaviour
             "<> #f He turns and leaves. The other townsfolk do as well.",
             "I head home."
         };
-        System.Action after = ReturnToHouse;
-        Dialogue.NewMessage(message, after, 0.03f);
+        Dialogue.NewMessage(message, ReturnToHouse, 0.03f);
 
         void ReturnToHouse()
         {
